@@ -516,6 +516,16 @@ namespace NinjaTrader.NinjaScript.Indicators
 
 #region NinjaScript generated code. Neither change nor remove.
 
+namespace NinjaTrader.NinjaScript.Indicators
+{
+    public partial class Indicator
+    {
+        public EMA EMA(ISeries<double> input, int period)
+        {
+            return StartChild(new EMA(), input, ema => ema.Period = period);
+        }
+    }
+}
 
 namespace NinjaTrader.NinjaScript.DrawingTools
 {
