@@ -26,7 +26,7 @@ namespace NinjaTrader.Data
         public static Bars Load(string path)
         {
             Bars bars = new Bars();
-            foreach (string line in File.ReadLines(path).Skip(1).Where(l => l.Trim().Length > 0))
+            foreach (string line in File.ReadLines(path).Skip(1))
             {
                 string[] f = line.Split(',');
                 bars.Add(DateTime.Parse(f[0], CultureInfo.InvariantCulture), double.Parse(f[1], CultureInfo.InvariantCulture), double.Parse(f[2], CultureInfo.InvariantCulture),

@@ -20,7 +20,7 @@ namespace NinjaTrader.NinjaScript.Strategies
 {
     /// <summary>
     /// Orders fill on the primary bars: market entries and exits at the bar's close, limit entries
-    /// at their price once a bar trades through it, stops and targets when a bar reaches them.
+    /// at their price once a bar trades through it while flat, stops and targets when a bar reaches them.
     /// One position at a time.
     /// </summary>
     public abstract class Strategy : NinjaScriptBase
@@ -159,7 +159,7 @@ namespace NinjaTrader.NinjaScript.Strategies
             }
             foreach (Order order in pending.ToList())
             {
-                if (order.Direction == MarketPosition.Long ? Low[0] <= order.LimitPrice : High[0] >= order.LimitPrice)
+                if (Position.MarketPosition == MarketPosition.Flat && (order.Direction == MarketPosition.Long ? Low[0] < order.LimitPrice : High[0] > order.LimitPrice))
                 {
                     pending.Remove(order);
                     Enter(order.Direction, order.Name, order.LimitPrice);
