@@ -204,11 +204,13 @@ namespace NinjaTrader.NinjaScript
             return child;
         }
 
+        // Children started during this state's own change have been through it already.
         internal void Move(State state)
         {
+            NinjaScriptBase[] started = Children.ToArray();
             State = state;
             OnStateChange();
-            foreach (NinjaScriptBase child in Children)
+            foreach (NinjaScriptBase child in started)
                 child.Move(state);
         }
 
