@@ -1625,7 +1625,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                     EnterShortLimit(Convert.ToInt32(DefaultQuantity), GetCurrentAsk(), "Short" + OutputandTradeID.ToString());
 
                                                     Draw.Rectangle(this, CurrentBar.ToString() + "Longrectangle", 1, Close[0], 0, Close[0] + Trade1Target * TickSize, Brushes.Green);
-                                                    Long1EntryLocationForSettingStop = Close[0];
+                                                    Short1EntryLocationForSettingStop = Close[0];
                                                 }
                                             }
                                         }
@@ -1712,7 +1712,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 // stops apply to it.
                                                 EnterLongLimit(Convert.ToInt32(DefaultQuantity), GetCurrentBid(), "Long" + OutputandTradeID.ToString());
                                                 Draw.Rectangle(this, CurrentBar.ToString() + "Shortrectangle", 1, Close[0], 0, Close[0] - Trade1Target * TickSize, Brushes.Red);
-                                                Short1EntryLocationForSettingStop = Close[0];
+                                                Long1EntryLocationForSettingStop = Close[0];
                                             }
                                         }
                                     }

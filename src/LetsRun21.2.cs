@@ -1377,7 +1377,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                             {
                                                             EnterShortLimit(Convert.ToInt32(DefaultQuantity), GetCurrentAsk(0), "Short"+OutputandTradeID.ToString());
                                                             Draw.Rectangle(this, CurrentBar.ToString()+"Longrectangle", 1, Close[0], 0, Close[0]+(Trade1Target * TickSize), Brushes.Green); 
-                                                            Long1EntryLocationForSettingStop=Close[0];
+                                                            Short1EntryLocationForSettingStop=Close[0];
                                                             }
                                                         }
                                                     }
@@ -1460,7 +1460,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                             {
                                    EnterLongLimit(Convert.ToInt32(DefaultQuantity), GetCurrentBid(0), "Long"+OutputandTradeID.ToString());
                                    Draw.Rectangle(this, CurrentBar.ToString()+"Shortrectangle", 1, Close[0], 0, Close[0]-(Trade1Target * TickSize), Brushes.Red); 
-                                   Short1EntryLocationForSettingStop=Close[0];
+                                   Long1EntryLocationForSettingStop=Close[0];
                                             }
                                         }
                                     }
