@@ -595,13 +595,13 @@ OnStartTradingSuspendedNotice = true;
                 chartWindow.MainTabControl.SelectionChanged -= TabChangedHandler;
             }
             // Dispose pieces to keep memory clean
-            if (buttonsArray[0] != null)
+            if (buttonsArray != null && buttonsArray[0] != null)
                 buttonsArray[0].Click -= Button1Click;
-            if (buttonsArray[0] != null)
+            if (buttonsArray != null && buttonsArray[0] != null)
                 buttonsArray[1].Click -= Button2Click;
-            if (buttonsArray[0] != null)
+            if (buttonsArray != null && buttonsArray[0] != null)
                 buttonsArray[2].Click -= Button3Click;
-			if (buttonsArray[0] != null)
+			if (buttonsArray != null && buttonsArray[0] != null)
                 buttonsArray[3].Click -= Button4Click;
 
             // Handlers are removed before the rows and grids are taken out of the chart trader.
