@@ -1512,7 +1512,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 }
             // end Execute Trades - TRIGGERING PORTION*******************************************************************
             //begin Bar Trigger filter 
-            if (NoLongUnlessAboveNumberOverCurrDayLow> 0 && Close[1] <= Lows[4][0] + (NoLongUnlessAboveNumberOverCurrDayLow  * TickSize) )
+            if (NoLongUnlessAboveNumberOverCurrDayLow> 0 && CurrentBars[4] >= 0 && Close[1] <= Lows[4][0] + (NoLongUnlessAboveNumberOverCurrDayLow  * TickSize) )
             {
                 // Suspends longs when the previous primary close is at or under Lows[4][0] plus N
                 // ticks. A zero or negative N disables the filter. The diamond tag includes
@@ -1523,7 +1523,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 
             // Lifting needs both the previous and current closes above the level, so a single
             // close above is not enough.
-            if (NoLongUnlessAboveNumberOverCurrDayLow> 0 && Close[1] > Lows[4][0] + (NoLongUnlessAboveNumberOverCurrDayLow  * TickSize) && Close[0] > Lows[4][0] + (NoLongUnlessAboveNumberOverCurrDayLow  * TickSize))
+            if (NoLongUnlessAboveNumberOverCurrDayLow> 0 && CurrentBars[4] >= 0 && Close[1] > Lows[4][0] + (NoLongUnlessAboveNumberOverCurrDayLow  * TickSize) && Close[0] > Lows[4][0] + (NoLongUnlessAboveNumberOverCurrDayLow  * TickSize))
             {
                 // Lifting also needs a small run. With distance -30 the count must be 30 ticks or
                 // less, so the filter does not lift in the middle of a larger move.
@@ -1536,7 +1536,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // Suspends longs while the close is at or above Highs[4][1]. The orange diamond shares
             // the red one's tag format, so on a bar where both filters fire it replaces the red
             // one.
-            if (NoLongUnlessBelowNumberUnderPrevDayHigh == true && Close[0] >= Highs[4][1])
+            if (NoLongUnlessBelowNumberUnderPrevDayHigh == true && CurrentBars[4] > 0 && Close[0] >= Highs[4][1])
                 {
                 NoLongUnlessBelowNumberUnderPrevDayHighSuspend=true;
                 Draw.Diamond(this, CurrentBar.ToString()+"TrihgerFilter", true, 1, High[1]+(10*TickSize), Brushes.Orange);
@@ -1544,7 +1544,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             
             // Lifts once the close is back under Highs[4][1], with the same run-size rule as
             // above.
-            if (NoLongUnlessBelowNumberUnderPrevDayHigh == true && Close[0] < Highs[4][1])
+            if (NoLongUnlessBelowNumberUnderPrevDayHigh == true && CurrentBars[4] > 0 && Close[0] < Highs[4][1])
                 {
                 if ((HighPointLong-LowPointLong)/TickSize <= -1*(LowHighTriggerDistance))
                 {
