@@ -510,6 +510,9 @@ OnStartTradingSuspendedNotice = true;
             buttonsArray = new Button[4];
             for (int i = 0; i < 4; i++)
             {
+                // Built on the first pass only, so the graying of the later passes stays.
+                if (i == 0)
+                {
                 buttonsArray[0] = new Button
                 {
                     Content = string.Format("Suspend", 4),
@@ -543,6 +546,7 @@ OnStartTradingSuspendedNotice = true;
                     Padding = new Thickness(0),
                     Style = basicEntryButtonStyle
                 };
+                }
 
                 // i % 3 is nonzero for 1 and 2, so Resume and Reset Low High are grayed. Suspend
                 // and Reset To Zero keep the entry button style.

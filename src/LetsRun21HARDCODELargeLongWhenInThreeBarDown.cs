@@ -567,6 +567,9 @@ protected void CreateWPFControls() //Let's Run! says here - this is key to what 
 	this.buttonsArray = new System.Windows.Controls.Button[4];
 	for (int i = 0; i < 4; i++)
 			{
+				// Built on the first pass only, so the graying of the later passes stays.
+				if (i == 0)
+				{
 					buttonsArray[0] = new System.Windows.Controls.Button
 					{
 						Content = string.Format("Suspend", 4),
@@ -599,6 +602,7 @@ protected void CreateWPFControls() //Let's Run! says here - this is key to what 
 						Padding = new System.Windows.Thickness(0, 0, 0, 0),
 						Style = basicEntryButtonStyle,
 					};
+				}
 
 				// With i % 3 != 0, only indexes 1 and 2 (Resume and Reset Low High) are grayed,
 				// while Suspend and Reset To Zero keep the entry-button style.
