@@ -1325,7 +1325,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                                 // and SetStopLoss below. A change of
                                                                 // OutputandTradeID while a position is open breaks
                                                                 // that link.
-                                                                EnterLong(Convert.ToInt32(DefaultQuantity), "Long"+OutputandTradeID.ToString());
+                                                                EnterLong(DefaultQuantity, "Long"+OutputandTradeID);
                                                                 // Marks the target zone from the previous bar to
                                                                 // this one, from the close up Trade1Target ticks.
                                                                 // Example: 20 ticks at 0.25 spans 5.00. The tag
@@ -1375,7 +1375,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                         {
                                                             if (NoLongUnlessAboveNumberOverCurrDayLowSuspend==false && NoLongUnlessBelowNumberUnderPrevDayHighSuspend==false)
                                                             {
-                                                            EnterShortLimit(Convert.ToInt32(DefaultQuantity), GetCurrentAsk(0), "Short"+OutputandTradeID.ToString());
+                                                            EnterShortLimit(DefaultQuantity, GetCurrentAsk(0), "Short"+OutputandTradeID);
                                                             Draw.Rectangle(this, CurrentBar.ToString()+"Longrectangle", 1, Close[0], 0, Close[0]+(Trade1Target * TickSize), Brushes.Green); 
                                                             Short1EntryLocationForSettingStop=Close[0];
                                                             }
@@ -1420,7 +1420,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                         {
                                             if (BarsSinceExitExecution(0, "Sell", 0) >= MinBarsSinceExitExecution || BarsSinceExitExecution(0, "Sell", 0)==-1 )
                                             {
-                                   EnterShort(Convert.ToInt32(DefaultQuantity), "Short"+OutputandTradeID.ToString());
+                                   EnterShort(DefaultQuantity, "Short"+OutputandTradeID);
                                    // Target zone drawn downward from the close by Trade1Target
                                    // ticks.
                                    Draw.Rectangle(this, CurrentBar.ToString()+"Shortrectangle", 1, Close[0], 0, Close[0]-(Trade1Target * TickSize), Brushes.Red); 
@@ -1458,7 +1458,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                         {
                                             if (BarsSinceExitExecution(0, "Sell", 0) >= MinBarsSinceExitExecution || BarsSinceExitExecution(0, "Sell", 0)==-1 )
                                             {
-                                   EnterLongLimit(Convert.ToInt32(DefaultQuantity), GetCurrentBid(0), "Long"+OutputandTradeID.ToString());
+                                   EnterLongLimit(DefaultQuantity, GetCurrentBid(0), "Long"+OutputandTradeID);
                                    Draw.Rectangle(this, CurrentBar.ToString()+"Shortrectangle", 1, Close[0], 0, Close[0]-(Trade1Target * TickSize), Brushes.Red); 
                                    Long1EntryLocationForSettingStop=Close[0];
                                             }
@@ -1558,7 +1558,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             //begin ADD advanced bar stop trailing snippet *******************************************************
             // LONG POSITIONS
             
-            if(ADDAdvancedBarStop ==true && Position.MarketPosition == MarketPosition.Long && High[1] > Long1EntryLocationForSettingStop  && Low[1] > Long1EntryLocationForSettingStop &&  Close[1] > Open[1] &&  BarsSinceEntryExecution(0, "Long"+OutputandTradeID.ToString(), 0) > 0 && BarTrailTrade1StopCount == 0 )
+            if(ADDAdvancedBarStop ==true && Position.MarketPosition == MarketPosition.Long && High[1] > Long1EntryLocationForSettingStop  && Low[1] > Long1EntryLocationForSettingStop &&  Close[1] > Open[1] &&  BarsSinceEntryExecution(0, "Long"+OutputandTradeID, 0) > 0 && BarTrailTrade1StopCount == 0 )
                     {
                         // Bar trail arms once per position. It uses the first completed bar after
                         // entry that closed up and lay fully above the entry reference. The stop
@@ -1570,7 +1570,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                     }
                   
             // SHORT POSITIONS
-             if(ADDAdvancedBarStop ==true && Position.MarketPosition == MarketPosition.Short && Low[1] < Short1EntryLocationForSettingStop && High[1] < Short1EntryLocationForSettingStop &&  Close[1] < Open[1] &&  BarsSinceEntryExecution(0, "Short"+OutputandTradeID.ToString(), 0) > 0 && BarTrailTrade1StopCount == 0 )
+             if(ADDAdvancedBarStop ==true && Position.MarketPosition == MarketPosition.Short && Low[1] < Short1EntryLocationForSettingStop && High[1] < Short1EntryLocationForSettingStop &&  Close[1] < Open[1] &&  BarsSinceEntryExecution(0, "Short"+OutputandTradeID, 0) > 0 && BarTrailTrade1StopCount == 0 )
                     {
                         // Short mirror: the first completed down bar fully under the entry
                         // reference puts the stop 1 tick above its high.
@@ -1593,7 +1593,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                            // reset below clears the level.
                            if (BarTrailTrade1StopCount == 1)
                                {
-                               ExitLong("Long"+OutputandTradeID.ToString());
+                               ExitLong("Long"+OutputandTradeID);
                                 BarTrailTrade1StopCount=0;
                                 RemoveDrawObject("barstop pend");
                             }
@@ -1608,7 +1608,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                         {
                            if (BarTrailTrade1StopCount == 1)
                                {
-                                ExitShort("Short"+OutputandTradeID.ToString());
+                                ExitShort("Short"+OutputandTradeID);
                                 BarTrailTrade1StopCount=0;
                                 RemoveDrawObject("barstop pend");
                             }
@@ -1661,7 +1661,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             {
             // BreakEvenActivate is shared by the long and short rules, so it is cleared here and
             // on any flat update.
-            ExitLong("Long"+OutputandTradeID.ToString());
+            ExitLong("Long"+OutputandTradeID);
             BreakEvenActivate=false;   
             Draw.Text(this, CurrentBar.ToString()+"breake trigger", "Break Even Stop TRIGGERED!", 0, (High[0]+(23*TickSize)), Brushes.Red);
             RemoveDrawObject("breake pend");
@@ -1688,7 +1688,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // SHORT POSITIONS TRIGGER BREAKEVEN
             if (Trade1BREAKEVEN> 0 && Position.MarketPosition == MarketPosition.Short && BreakEvenActivate==true && Close[0] >=Short1EntryLocationForSettingStop)    
             {
-            ExitShort("Short"+OutputandTradeID.ToString());
+            ExitShort("Short"+OutputandTradeID);
             BreakEvenActivate=false;   
             Draw.Text(this, CurrentBar.ToString()+"breake trigger", "Break Even Stop TRIGGERED!", 0, (Low[0]-(23*TickSize)), Brushes.Red);
             RemoveDrawObject("breake pend");
@@ -1702,7 +1702,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                     // Closes a short once a flip has armed the trigger and the first trend now
                     // favours longs. That means up, or down when ShortsOnlyWHENINThreeBarUPTrend
                     // inverts it. The trigger is cleared so it fires once.
-                    ExitShort("Short"+OutputandTradeID.ToString());
+                    ExitShort("Short"+OutputandTradeID);
                     StopOnThreeBarTrendChangeTrigger=false;   
                     Draw.Text(this, CurrentBar.ToString()+"stoponthreebartrendchange trigger", "StopOnThreeBarTrendChange!", 0, (Low[0]-(16*TickSize)), Brushes.Red);
                     Draw.Text(this, CurrentBar.ToString()+"stoponthreebartrendchange trigger", "StopOnThreeBarTrendChange!", 0, (Low[0]-(40*TickSize)), Brushes.Red);
@@ -1719,7 +1719,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // LongsOnlyWHENINThreeBarDOWNTrend.
             if (((InThreeBarUptrend==false && LongsOnlyWHENINThreeBarDOWNTrend==false) || (InThreeBarUptrend==true && LongsOnlyWHENINThreeBarDOWNTrend==true)) && StopOnThreeBarTrendChangeTrigger == true && StopOnThreeBarTrendChanges == true && Position.MarketPosition == MarketPosition.Long)    
                 {
-                    ExitLong("Long"+OutputandTradeID.ToString());
+                    ExitLong("Long"+OutputandTradeID);
                     StopOnThreeBarTrendChangeTrigger=false;   
                     Draw.Text(this, CurrentBar.ToString()+"stoponthreebartrendchange trigger", "StopOnThreeBarTrendChange!", 0, (High[0]+(16*TickSize)), Brushes.Red);
                     Draw.Text(this, CurrentBar.ToString()+"stoponthreebartrendchange trigger", "StopOnThreeBarTrendChange!", 0, (High[0]+(40*TickSize)), Brushes.Red);
@@ -2612,11 +2612,11 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             //END TREND CHANGE PROCESS
             
             //begin stop after number of days ***************************************************
-            if (StopAfterNumberOfDays>0 && Position.MarketPosition ==  MarketPosition.Long && BarsSinceEntryExecution(0, "Long"+OutputandTradeID.ToString(), 0) >= (1380/5*StopAfterNumberOfDays))
+            if (StopAfterNumberOfDays>0 && Position.MarketPosition ==  MarketPosition.Long && BarsSinceEntryExecution(0, "Long"+OutputandTradeID, 0) >= (1380/5*StopAfterNumberOfDays))
                 {
                     // Integer arithmetic: 1380/5 is 276, so 2 days means 552 primary bars since
                     // the long entry. Only long positions are closed here.
-                    ExitLong("Long"+OutputandTradeID.ToString());
+                    ExitLong("Long"+OutputandTradeID);
                 }
             
             //end stop after number of days *****************************************************
@@ -2625,14 +2625,14 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 {
                     // A count of 0 means the run was just collapsed by the reset above, or its
                     // high and low lie within half a tick.
-                    ExitLong("Long"+OutputandTradeID.ToString());
+                    ExitLong("Long"+OutputandTradeID);
                 }
             
             
             // Short mirror on the short run count.
             if (StopOnInvalidation==true && Position.MarketPosition ==  MarketPosition.Short && (Convert.ToInt32((HighPointShort-LowPointShort)/TickSize))==0)
                 {
-                    ExitShort("Short"+OutputandTradeID.ToString());
+                    ExitShort("Short"+OutputandTradeID);
                 }
             
             
@@ -2657,19 +2657,19 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                     {
                         // The last argument chooses a simulated stop, held locally until
                         // triggered, instead of one resting with the broker.
-                        SetStopLoss("Long"+OutputandTradeID.ToString(), CalculationMode.Ticks, Trade1Stop, true);
-                        SetStopLoss("Short"+OutputandTradeID.ToString(), CalculationMode.Ticks,Trade1Stop, true);
+                        SetStopLoss("Long"+OutputandTradeID, CalculationMode.Ticks, Trade1Stop, true);
+                        SetStopLoss("Short"+OutputandTradeID, CalculationMode.Ticks,Trade1Stop, true);
                     }
                     else if (UseSIMULATEDStop == false)
                     {
-                        SetStopLoss("Long"+OutputandTradeID.ToString(), CalculationMode.Ticks, Trade1Stop, false);
-                        SetStopLoss("Short"+OutputandTradeID.ToString(), CalculationMode.Ticks,Trade1Stop, false);
+                        SetStopLoss("Long"+OutputandTradeID, CalculationMode.Ticks, Trade1Stop, false);
+                        SetStopLoss("Short"+OutputandTradeID, CalculationMode.Ticks,Trade1Stop, false);
                     }
             }
                            
             //Adjust the stop on entries           
             
-                    if (  (BarsSinceEntryExecution(0, "Long"+OutputandTradeID.ToString(), 0)==1 || BarsSinceEntryExecution(0, "Short"+OutputandTradeID.ToString(), 0)==1) &&  Position.MarketPosition != MarketPosition.Flat && DynamicStopIsSet==false ) 
+                    if (  (BarsSinceEntryExecution(0, "Long"+OutputandTradeID, 0)==1 || BarsSinceEntryExecution(0, "Short"+OutputandTradeID, 0)==1) &&  Position.MarketPosition != MarketPosition.Flat && DynamicStopIsSet==false ) 
                     {
                     // One bar after the entry filled, Low[1] and High[1] belong to the fill bar,
                     // so the stop moves X ticks beyond it. Example: fill-bar low 99.50, X 4, tick
@@ -2679,13 +2679,13 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                         
                     if (UseSIMULATEDStop == true)
                     {
-                        SetStopLoss("Long"+OutputandTradeID.ToString(), CalculationMode.Price, (Low[1] - (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), true);
-                        SetStopLoss("Short"+OutputandTradeID.ToString(), CalculationMode.Price, (High[1] + (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), true);
+                        SetStopLoss("Long"+OutputandTradeID, CalculationMode.Price, (Low[1] - (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), true);
+                        SetStopLoss("Short"+OutputandTradeID, CalculationMode.Price, (High[1] + (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), true);
                     }
                     else if (UseSIMULATEDStop == false)
                      {
-                        SetStopLoss("Long"+OutputandTradeID.ToString(), CalculationMode.Price, (Low[1] - (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), false);
-                        SetStopLoss("Short"+OutputandTradeID.ToString(), CalculationMode.Price, (High[1] + (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), false);
+                        SetStopLoss("Long"+OutputandTradeID, CalculationMode.Price, (Low[1] - (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), false);
+                        SetStopLoss("Short"+OutputandTradeID, CalculationMode.Price, (High[1] + (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize)), false);
                     }
                         
                     }

@@ -362,25 +362,25 @@ OnStartTradingSuspendedNotice = true;
                     // Stops and targets attach only to entries whose signal name matches exactly.
                     // With the default ID the names are "LongLetsRun21" and "ShortLetsRun21", so
                     // entry orders must be built from the same OutputandTradeID.
-                    SetProfitTarget("Long"+OutputandTradeID.ToString(),CalculationMode.Ticks,Trade1Target,true);
-                    SetProfitTarget("Short"+OutputandTradeID.ToString(),CalculationMode.Ticks,Trade1Target,true);
+                    SetProfitTarget("Long"+OutputandTradeID,CalculationMode.Ticks,Trade1Target,true);
+                    SetProfitTarget("Short"+OutputandTradeID,CalculationMode.Ticks,Trade1Target,true);
                 }
                 if (UseMITOrders == false)
                 {
-                    SetProfitTarget("Long"+OutputandTradeID.ToString(),CalculationMode.Ticks,Trade1Target,false);
-                    SetProfitTarget("Short"+OutputandTradeID.ToString(),CalculationMode.Ticks,Trade1Target,false);
+                    SetProfitTarget("Long"+OutputandTradeID,CalculationMode.Ticks,Trade1Target,false);
+                    SetProfitTarget("Short"+OutputandTradeID,CalculationMode.Ticks,Trade1Target,false);
                 }
                 if (UseSIMULATEDStop == true)
                 {
                     // The trailing true makes the stop simulated, held locally until triggered.
                     // The block below passes false to send a live stop instead.
-                    SetStopLoss("Long"+OutputandTradeID.ToString(), CalculationMode.Ticks, Trade1Stop,true);
-                    SetStopLoss("Short"+OutputandTradeID.ToString(), CalculationMode.Ticks, Trade1Stop,true);
+                    SetStopLoss("Long"+OutputandTradeID, CalculationMode.Ticks, Trade1Stop,true);
+                    SetStopLoss("Short"+OutputandTradeID, CalculationMode.Ticks, Trade1Stop,true);
                 }
                 if (UseSIMULATEDStop == false)
                 {
-                    SetStopLoss("Long"+OutputandTradeID.ToString(), CalculationMode.Ticks, Trade1Stop,false);
-                    SetStopLoss("Short"+OutputandTradeID.ToString(), CalculationMode.Ticks, Trade1Stop,false);
+                    SetStopLoss("Long"+OutputandTradeID, CalculationMode.Ticks, Trade1Stop,false);
+                    SetStopLoss("Short"+OutputandTradeID, CalculationMode.Ticks, Trade1Stop,false);
                 }
             }
 			else if (State == State.Historical)
@@ -515,7 +515,7 @@ OnStartTradingSuspendedNotice = true;
                 {
                 buttonsArray[0] = new Button
                 {
-                    Content = string.Format("Suspend", 4),
+                    Content = "Suspend",
                     Height = 30,
                     Margin = new Thickness(0),
                     Padding = new Thickness(0),
@@ -523,7 +523,7 @@ OnStartTradingSuspendedNotice = true;
                 };
                 buttonsArray[1] = new Button
                 {
-                    Content = string.Format("Resume", 4),
+                    Content = "Resume",
                     Height = 30,
                     Margin = new Thickness(0),
                     Padding = new Thickness(0),
@@ -532,7 +532,7 @@ OnStartTradingSuspendedNotice = true;
 
                 buttonsArray[2] = new Button
                 {
-                    Content = string.Format("Reset Low High", 4),
+                    Content = "Reset Low High",
                     Height = 30,
                     Margin = new Thickness(0),
                     Padding = new Thickness(0),
@@ -540,7 +540,7 @@ OnStartTradingSuspendedNotice = true;
                 };
                 buttonsArray[3] = new Button
                 {
-					Content = string.Format("Reset To Zero", 4),
+					Content = "Reset To Zero",
                     Height = 30,
                     Margin = new Thickness(0),
                     Padding = new Thickness(0),

@@ -1571,7 +1571,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                     // call in this method builds the same string, so all
                                                     // of them must change together or the exits lose
                                                     // their entry.
-                                                    EnterLong(Convert.ToInt32(DefaultQuantity), "Long" + OutputandTradeID.ToString());
+                                                    EnterLong(DefaultQuantity, "Long" + OutputandTradeID);
 
                                                     // Target box from the previous bar to this one,
                                                     // spanning Trade1Target ticks above the close.
@@ -1622,7 +1622,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                     // A short limit at the current ask, named with the
                                                     // Short prefix, so the short-side exits, trails and
                                                     // stops in this method apply to it.
-                                                    EnterShortLimit(Convert.ToInt32(DefaultQuantity), GetCurrentAsk(), "Short" + OutputandTradeID.ToString());
+                                                    EnterShortLimit(DefaultQuantity, GetCurrentAsk(), "Short" + OutputandTradeID);
 
                                                     Draw.Rectangle(this, CurrentBar.ToString() + "Longrectangle", 1, Close[0], 0, Close[0] + Trade1Target * TickSize, Brushes.Green);
                                                     Short1EntryLocationForSettingStop = Close[0];
@@ -1670,7 +1670,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                             if (BarsSinceExitExecution(0, "Sell", 0) >= MinBarsSinceExitExecution || BarsSinceExitExecution(0, "Sell", 0) == -1)
                                             {
 
-                                                EnterShort(Convert.ToInt32(DefaultQuantity), "Short" + OutputandTradeID.ToString());
+                                                EnterShort(DefaultQuantity, "Short" + OutputandTradeID);
                                                 Draw.Rectangle(this, CurrentBar.ToString() + "Shortrectangle", 1, Close[0], 0, Close[0] - Trade1Target * TickSize, Brushes.Red);
                                                 Short1EntryLocationForSettingStop = Close[0];
                                             }
@@ -1710,7 +1710,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 // A long limit at the current bid, named with the
                                                 // Long prefix, so the long-side exits, trails and
                                                 // stops apply to it.
-                                                EnterLongLimit(Convert.ToInt32(DefaultQuantity), GetCurrentBid(), "Long" + OutputandTradeID.ToString());
+                                                EnterLongLimit(DefaultQuantity, GetCurrentBid(), "Long" + OutputandTradeID);
                                                 Draw.Rectangle(this, CurrentBar.ToString() + "Shortrectangle", 1, Close[0], 0, Close[0] - Trade1Target * TickSize, Brushes.Red);
                                                 Long1EntryLocationForSettingStop = Close[0];
                                             }
@@ -1866,7 +1866,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             #region Advanced Trailing
             //Bar Trailing------------------------------------
 
-            if (ADDAdvancedBarStop && Position.MarketPosition == MarketPosition.Long && High[1] > Long1EntryLocationForSettingStop && Low[1] > Long1EntryLocationForSettingStop && Close[1] > Open[1] && BarsSinceEntryExecution(0, "Long" + OutputandTradeID.ToString(), 0) > 0 && BarTrailTrade1StopCount == 0)
+            if (ADDAdvancedBarStop && Position.MarketPosition == MarketPosition.Long && High[1] > Long1EntryLocationForSettingStop && Low[1] > Long1EntryLocationForSettingStop && Close[1] > Open[1] && BarsSinceEntryExecution(0, "Long" + OutputandTradeID, 0) > 0 && BarTrailTrade1StopCount == 0)
             {
                 // The bar trail arms once per position. It needs at least one bar since entry and
                 // a bullish prior bar whose whole range is above the entry reference. The stop
@@ -1880,7 +1880,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             }
 
 
-            if (ADDAdvancedBarStop && Position.MarketPosition == MarketPosition.Short && Low[1] < Short1EntryLocationForSettingStop && High[1] < Short1EntryLocationForSettingStop && Close[1] < Open[1] && BarsSinceEntryExecution(0, "Short" + OutputandTradeID.ToString(), 0) > 0 && BarTrailTrade1StopCount == 0)
+            if (ADDAdvancedBarStop && Position.MarketPosition == MarketPosition.Short && Low[1] < Short1EntryLocationForSettingStop && High[1] < Short1EntryLocationForSettingStop && Close[1] < Open[1] && BarsSinceEntryExecution(0, "Short" + OutputandTradeID, 0) > 0 && BarTrailTrade1StopCount == 0)
             {
                 // Short mirror: a bearish prior bar wholly under the entry reference sets the stop
                 // 1 tick above its high. The count is shared with the long side.
@@ -1902,7 +1902,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 {
                     if (BarTrailTrade1StopCount == 1)
                     {
-                        ExitLong("Long" + OutputandTradeID.ToString());
+                        ExitLong("Long" + OutputandTradeID);
 
                         BarTrailTrade1StopCount = 0;
                         RemoveDrawObject("barstop pend");
@@ -1917,7 +1917,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 {
                     if (BarTrailTrade1StopCount == 1)
                     {
-                        ExitShort("Short" + OutputandTradeID.ToString());
+                        ExitShort("Short" + OutputandTradeID);
 
                         BarTrailTrade1StopCount = 0;
                         RemoveDrawObject("barstop pend");
@@ -1969,7 +1969,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // Trade1BREAKEVEN ticks past the reference.
             if (Trade1BREAKEVEN > 0 && Position.MarketPosition == MarketPosition.Long && BreakEvenActivate && Close[0] <= Long1EntryLocationForSettingStop)
             {
-                ExitLong("Long" + OutputandTradeID.ToString());
+                ExitLong("Long" + OutputandTradeID);
 
                 BreakEvenActivate = false;
                 Draw.Text(this, CurrentBar.ToString() + "breake trigger", "Break Even Stop TRIGGERED!", 0, High[0] + 23 * TickSize, Brushes.Red);
@@ -1999,7 +1999,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
             if (Trade1BREAKEVEN > 0 && Position.MarketPosition == MarketPosition.Short && BreakEvenActivate && Close[0] >= Short1EntryLocationForSettingStop)
             {
-                ExitShort("Short" + OutputandTradeID.ToString());
+                ExitShort("Short" + OutputandTradeID);
 
                 BreakEvenActivate = false;
                 Draw.Text(this, CurrentBar.ToString() + "breake trigger", "Break Even Stop TRIGGERED!", 0, Low[0] - 23 * TickSize, Brushes.Red);
@@ -2016,7 +2016,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             {
                 if (StopOnThreeBarTrendChangeTrigger && StopOnThreeBarTrendChanges && Position.MarketPosition == MarketPosition.Short)
                 {
-                    ExitShort("Short" + OutputandTradeID.ToString());
+                    ExitShort("Short" + OutputandTradeID);
 
                     StopOnThreeBarTrendChangeTrigger = false;
 
@@ -2048,7 +2048,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             {
                 if (StopOnThreeBarTrendChangeTrigger && StopOnThreeBarTrendChanges && Position.MarketPosition == MarketPosition.Long)
                 {
-                    ExitLong("Long" + OutputandTradeID.ToString());
+                    ExitLong("Long" + OutputandTradeID);
 
                     StopOnThreeBarTrendChangeTrigger = false;
 
@@ -3178,9 +3178,9 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             #region Close All Positions at end of certain days
             // Only longs are closed here. With StopAfterNumberOfDays at 2, the exit is sent once
             // 552 primary bars have passed since entry.
-            if (StopAfterNumberOfDays > 0 && Position.MarketPosition == MarketPosition.Long && BarsSinceEntryExecution(0, "Long" + OutputandTradeID.ToString(), 0) >= 276 * StopAfterNumberOfDays)
+            if (StopAfterNumberOfDays > 0 && Position.MarketPosition == MarketPosition.Long && BarsSinceEntryExecution(0, "Long" + OutputandTradeID, 0) >= 276 * StopAfterNumberOfDays)
             {
-                ExitLong("Long" + OutputandTradeID.ToString());
+                ExitLong("Long" + OutputandTradeID);
 
 
             }
@@ -3195,12 +3195,12 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // the same call.
             if (StopOnInvalidation && Position.MarketPosition == MarketPosition.Long && Convert.ToInt32((HighPointLong - LowPointLong) / TickSize) == 0)
             {
-                ExitLong("Long" + OutputandTradeID.ToString());
+                ExitLong("Long" + OutputandTradeID);
 
             }
             if (StopOnInvalidation && Position.MarketPosition == MarketPosition.Short && Convert.ToInt32((HighPointShort - LowPointShort) / TickSize) == 0)
             {
-                ExitShort("Short" + OutputandTradeID.ToString());
+                ExitShort("Short" + OutputandTradeID);
 
             }
 
@@ -3222,16 +3222,16 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 if (UseSIMULATEDStop == true)
                 {
                     // The last argument chooses a simulated stop instead of a live stop order.
-                    SetStopLoss("Long" + OutputandTradeID.ToString(), CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), true);
-                    SetStopLoss("Short" + OutputandTradeID.ToString(), CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), true);
+                    SetStopLoss("Long" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, true);
+                    SetStopLoss("Short" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, true);
 
 
                 }
                 if (UseSIMULATEDStop == false)
                 {
-                    SetStopLoss("Long" + OutputandTradeID.ToString(), CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), false);
+                    SetStopLoss("Long" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, false);
 
-                    SetStopLoss("Short" + OutputandTradeID.ToString(), CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), false);
+                    SetStopLoss("Short" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, false);
 
                 }
 
@@ -3242,7 +3242,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // One bar after entry, Low[1] and High[1] are the entry bar, and the stop moves X
             // ticks beyond it. DynamicStopIsSet makes this run once per trade. Both signal names
             // are set, and a stop only acts on an entry with its own name.
-            if (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose > 0 && (BarsSinceEntryExecution(0, "Long" + OutputandTradeID.ToString(), 0) == 1 || BarsSinceEntryExecution(0, "Short" + OutputandTradeID.ToString(), 0) == 1) && Position.MarketPosition != MarketPosition.Flat && DynamicStopIsSet == false)
+            if (DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose > 0 && (BarsSinceEntryExecution(0, "Long" + OutputandTradeID, 0) == 1 || BarsSinceEntryExecution(0, "Short" + OutputandTradeID, 0) == 1) && Position.MarketPosition != MarketPosition.Flat && DynamicStopIsSet == false)
             {
                 DynamicStopIsSet = true;
 
@@ -3250,17 +3250,17 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 {
                     // Example: an entry-bar low of 99.00, X of 4 and a 0.25 tick put the long stop
                     // at 98.00.
-                    SetStopLoss("Long" + OutputandTradeID.ToString(), CalculationMode.Price, Low[1] - DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, true);
+                    SetStopLoss("Long" + OutputandTradeID, CalculationMode.Price, Low[1] - DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, true);
 
-                    SetStopLoss("Short" + OutputandTradeID.ToString(), CalculationMode.Price, High[1] + DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, true);
+                    SetStopLoss("Short" + OutputandTradeID, CalculationMode.Price, High[1] + DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, true);
 
 
                 }
                 if (UseSIMULATEDStop == false)
                 {
-                    SetStopLoss("Long" + OutputandTradeID.ToString(), CalculationMode.Price, Low[1] - DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, false);
+                    SetStopLoss("Long" + OutputandTradeID, CalculationMode.Price, Low[1] - DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, false);
 
-                    SetStopLoss("Short" + OutputandTradeID.ToString(), CalculationMode.Price, High[1] + DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, false);
+                    SetStopLoss("Short" + OutputandTradeID, CalculationMode.Price, High[1] + DynamicallyAdjustStopToXTicksBehindEntryBarOnBarClose * TickSize, false);
 
                 }
 

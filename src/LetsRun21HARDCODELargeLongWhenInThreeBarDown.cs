@@ -423,25 +423,25 @@ AddDataSeries(BarsPeriodType.Minute, 1440);
 // The signal name must match the entry signal name exactly ("Long" + OutputandTradeID), or the
 // target never attaches to the entry. With the default 334 ticks on a 0.25 tick instrument, the
 // target sits 83.5 points from the fill.
-SetProfitTarget("Long" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Target), true);
-SetProfitTarget("Short" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Target), true);
+SetProfitTarget("Long" + OutputandTradeID, CalculationMode.Ticks, Trade1Target, true);
+SetProfitTarget("Short" + OutputandTradeID, CalculationMode.Ticks, Trade1Target, true);
 			}
 			if (UseMITOrders == false)
 			{
-SetProfitTarget("Long" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Target), false);
-SetProfitTarget("Short" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Target), false);
+SetProfitTarget("Long" + OutputandTradeID, CalculationMode.Ticks, Trade1Target, false);
+SetProfitTarget("Short" + OutputandTradeID, CalculationMode.Ticks, Trade1Target, false);
 			}
 			// As with the targets, exactly one pair of stops is set. The final argument chooses a
 			// simulated stop over one sent as a stop order.
 			if (UseSIMULATEDStop == true)
 			{
-SetStopLoss("Long" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), true);
-SetStopLoss("Short" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), true);
+SetStopLoss("Long" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, true);
+SetStopLoss("Short" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, true);
 			}
 			if (UseSIMULATEDStop == false)
 			{
-SetStopLoss("Long" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), false);
-SetStopLoss("Short" + OutputandTradeID, CalculationMode.Ticks, Convert.ToDouble(Trade1Stop), false);
+SetStopLoss("Long" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, false);
+SetStopLoss("Short" + OutputandTradeID, CalculationMode.Ticks, Trade1Stop, false);
 			}
 			}
 				        else if (State == State.Realtime)
@@ -572,7 +572,7 @@ protected void CreateWPFControls() //Let's Run! says here - this is key to what 
 				{
 					buttonsArray[0] = new System.Windows.Controls.Button
 					{
-						Content = string.Format("Suspend", 4),
+						Content = "Suspend",
 						Height = 30,
 						Margin = new System.Windows.Thickness(0, 0, 0, 0),
 						Padding = new System.Windows.Thickness(0, 0, 0, 0),
@@ -580,7 +580,7 @@ protected void CreateWPFControls() //Let's Run! says here - this is key to what 
 					};
 					buttonsArray[1] = new System.Windows.Controls.Button
 					{
-						Content = string.Format("Resume", 4),
+						Content = "Resume",
 						Height = 30,
 						Margin = new System.Windows.Thickness(0, 0, 0, 0),
 						Padding = new System.Windows.Thickness(0, 0, 0, 0),
@@ -588,7 +588,7 @@ protected void CreateWPFControls() //Let's Run! says here - this is key to what 
 					};
 					buttonsArray[2] = new System.Windows.Controls.Button
 					{
-						Content = string.Format("Reset Low High", 4),
+						Content = "Reset Low High",
 						Height = 30,
 						Margin = new System.Windows.Thickness(0, 0, 0, 0),
 						Padding = new System.Windows.Thickness(0, 0, 0, 0),
@@ -596,7 +596,7 @@ protected void CreateWPFControls() //Let's Run! says here - this is key to what 
 					};
 					buttonsArray[3] = new System.Windows.Controls.Button
 					{
-						Content = string.Format("Reset To Zero", 4),
+						Content = "Reset To Zero",
 						Height = 30,
 						Margin = new System.Windows.Thickness(0, 0, 0, 0),
 						Padding = new System.Windows.Thickness(0, 0, 0, 0),
