@@ -19,29 +19,29 @@ namespace NinjaTrader.NinjaScript.Indicators
 
         protected override void OnStateChange()
         {
-            if (base.State == State.SetDefaults)
+            if (State == State.SetDefaults)
             {
                 Description = Custom.Resource.NinjaScriptIndicatorDescriptionVOLMA;
-                base.Name = Custom.Resource.NinjaScriptIndicatorNameVOLMA;
-                base.IsSuspendedWhileInactive = true;
-                base.IsOverlay = false;
-                base.DrawOnPricePanel = false;
-                this.Period = 14;
-                base.AddPlot(System.Windows.Media.Brushes.Goldenrod, Custom.Resource.NinjaScriptIndicatorNameVOLMA);
+                Name = Custom.Resource.NinjaScriptIndicatorNameVOLMA;
+                IsSuspendedWhileInactive = true;
+                IsOverlay = false;
+                DrawOnPricePanel = false;
+                Period = 14;
+                AddPlot(System.Windows.Media.Brushes.Goldenrod, Custom.Resource.NinjaScriptIndicatorNameVOLMA);
             }
-            else if (base.State == State.DataLoaded)
+            else if (State == State.DataLoaded)
             {
                 // Built at DataLoaded, once the Volume series exists. The average is taken over
                 // volume, not price.
-                this.ema = EMA(Volume, Period);
+                ema = EMA(Volume, Period);
             }
-            else if (base.State == State.Historical && Calculate == Calculate.OnPriceChange)
+            else if (State == State.Historical && Calculate == Calculate.OnPriceChange)
             {
                 // Volume can rise on ticks that leave price unchanged, so OnPriceChange would miss
                 // those updates. The user is told on the chart and in the log, but the indicator
                 // still runs.
-                NinjaTrader.NinjaScript.DrawingTools.Draw.TextFixed(this, "NinjaScriptInfo", string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, base.Name), TextPosition.BottomRight);
-                Log(string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, base.Name), LogLevel.Warning);
+                NinjaTrader.NinjaScript.DrawingTools.Draw.TextFixed(this, "NinjaScriptInfo", string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, Name), TextPosition.BottomRight);
+                Log(string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, Name), LogLevel.Warning);
             }
         }
 
@@ -50,8 +50,8 @@ namespace NinjaTrader.NinjaScript.Indicators
             // The average is cast to long before the crypto conversion, so its fraction is dropped
             // first: an average of 1234.7 becomes 1234.
             Value[0] = Instrument.MasterInstrument.InstrumentType == InstrumentType.CryptoCurrency
-                ? Core.Globals.ToCryptocurrencyVolume((long)this.ema[0]) 
-                : this.ema[0];
+                ? Core.Globals.ToCryptocurrencyVolume((long)ema[0]) 
+                : ema[0];
         }
     }
 
@@ -59,24 +59,24 @@ namespace NinjaTrader.NinjaScript.Indicators
     {
         protected override void OnStateChange()
         {
-            if (base.State == State.SetDefaults)
+            if (State == State.SetDefaults)
             {
                 Description = Custom.Resource.NinjaScriptIndicatorDescriptionVOL;
-                base.Name = Custom.Resource.NinjaScriptIndicatorNameVOL;
+                Name = Custom.Resource.NinjaScriptIndicatorNameVOL;
                 // Zero lets the histogram draw from the very first bar.
-                base.BarsRequiredToPlot = 0;
+                BarsRequiredToPlot = 0;
                 // Each tick updates the current bar's volume instead of waiting for the bar to
                 // close.
-                base.Calculate = Calculate.OnEachTick;
-                base.DrawOnPricePanel = false;
-                base.IsSuspendedWhileInactive = true;
-                base.AddPlot(new Gui.Stroke(System.Windows.Media.Brushes.DodgerBlue, 2), PlotStyle.Bar, Custom.Resource.VOLVolume);
-                base.AddLine(System.Windows.Media.Brushes.DarkGray, 0.0, Custom.Resource.NinjaScriptIndicatorZeroLine);
+                Calculate = Calculate.OnEachTick;
+                DrawOnPricePanel = false;
+                IsSuspendedWhileInactive = true;
+                AddPlot(new Gui.Stroke(System.Windows.Media.Brushes.DodgerBlue, 2), PlotStyle.Bar, Custom.Resource.VOLVolume);
+                AddLine(System.Windows.Media.Brushes.DarkGray, 0.0, Custom.Resource.NinjaScriptIndicatorZeroLine);
             }
-            else if (base.State == State.Historical && Calculate == Calculate.OnPriceChange)
+            else if (State == State.Historical && Calculate == Calculate.OnPriceChange)
             {
-                NinjaTrader.NinjaScript.DrawingTools.Draw.TextFixed(this, "NinjaScriptInfo", string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, base.Name), TextPosition.BottomRight);
-                Log(string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, base.Name), LogLevel.Warning);
+                NinjaTrader.NinjaScript.DrawingTools.Draw.TextFixed(this, "NinjaScriptInfo", string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, Name), TextPosition.BottomRight);
+                Log(string.Format(Custom.Resource.NinjaScriptOnPriceChangeError, Name), LogLevel.Warning);
             }
         }
 
@@ -102,16 +102,16 @@ namespace NinjaTrader.NinjaScript.Indicators
 
         protected override void OnStateChange()
         {
-            if (base.State == State.SetDefaults)
+            if (State == State.SetDefaults)
             {
                 Description = Custom.Resource.NinjaScriptIndicatorDescriptionEMA;
-                base.Name = Custom.Resource.NinjaScriptIndicatorNameEMA;
-                base.IsOverlay = true;
-                base.IsSuspendedWhileInactive = true;
-                this.Period = 14;
-                base.AddPlot(System.Windows.Media.Brushes.Goldenrod, Custom.Resource.NinjaScriptIndicatorNameEMA);
+                Name = Custom.Resource.NinjaScriptIndicatorNameEMA;
+                IsOverlay = true;
+                IsSuspendedWhileInactive = true;
+                Period = 14;
+                AddPlot(System.Windows.Media.Brushes.Goldenrod, Custom.Resource.NinjaScriptIndicatorNameEMA);
             }
-            else if (base.State == State.Configure)
+            else if (State == State.Configure)
             {
                 // Weight given to the newest input. The constant on the next line is its
                 // complement, so the two always sum to 1. With Period 14, constant1 = 2/15 ≈ 0.133
@@ -126,7 +126,7 @@ namespace NinjaTrader.NinjaScript.Indicators
         {
             // The first bar has no Value[1] to blend with, so it seeds the average with the raw
             // input. Every later bar mixes the new input with the previous output.
-            Value[0] = this.CurrentBar == 0 ? Input[0] : Input[0] * constant1 + constant2 * Value[1];
+            Value[0] = CurrentBar == 0 ? Input[0] : Input[0] * constant1 + constant2 * Value[1];
         }
     }
 }

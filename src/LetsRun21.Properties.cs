@@ -26,7 +26,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		/// positive value is rejected in the property grid.
 		/// </summary>
 		[Display(Name = "LowHighTriggerDistance", Order = 10, GroupName = "Parameters")]
-		[Range(-2147483648, -1),NinjaScriptProperty]
+		[Range(int.MinValue, -1),NinjaScriptProperty]
 		public int LowHighTriggerDistance
 		{ get; set; }
 
