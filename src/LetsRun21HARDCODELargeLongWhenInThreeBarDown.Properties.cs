@@ -364,12 +364,12 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		
 		
 		
-		private void InsertButtonsHTML()
+		private void insertWPF()
 		{
 			CreateWPFControls();	
 		}
 		
-		private void RemoveButtonsHTML()
+		private void deconstructPanel()
 		{
 			DisposeWPFControls();				
 		}
